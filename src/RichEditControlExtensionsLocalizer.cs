@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Resources;
 using DevExpress.ExpressApp.Localization;
 using DevExpress.ExpressApp.Model;
-using DevExpress.Utils.Extensions;
 using DevExpress.Utils.Localization;
 using DevExpress.XtraRichEdit.Localization;
 

@@ -6,7 +6,7 @@ namespace DevExpress.ExpressApp.Office {
     /// Its ShowInDocument action lists the templates whose DataType is the view's object type.
     /// </summary>
     public abstract class RichTextShowInDocumentControllerBase : ViewController<ObjectView> {
-        public RichTextShowInDocumentControllerBase() {
+        protected RichTextShowInDocumentControllerBase() {
             ShowInDocumentAction = new SingleChoiceAction();
             ShowInDocumentAction.Execute += ShowInDocumentAction_Execute;
         }

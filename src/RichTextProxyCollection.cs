@@ -49,7 +49,7 @@ namespace DevExpress.ExpressApp.Office {
     public class EnumXafPropertyDescriptor : XafPropertyDescriptor {
         EnumDescriptor enumDescriptor;
         public EnumXafPropertyDescriptor(IMemberInfo memberInfo, string name) : base(memberInfo, name) {
-            enumDescriptor = new EnumDescriptor(memberInfo.MemberType);
+            enumDescriptor = new EnumDescriptor(Nullable.GetUnderlyingType(memberInfo.MemberType) ?? memberInfo.MemberType);
         }
         /// <summary>
         /// Returns the display caption, not the enum value itself, so consumers bound to this

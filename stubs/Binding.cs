@@ -43,7 +43,6 @@ namespace DevExpress.ExpressApp.Core {
 }
 namespace DevExpress.ExpressApp.Utils {
     public class EnumDescriptor(Type enumType) {
-        readonly Type enumType = Nullable.GetUnderlyingType(enumType) ?? enumType;
         // The value's Description text where it has one, else its name.
         public string GetCaption(object value) {
             if(value == null) {

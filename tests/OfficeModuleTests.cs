@@ -189,9 +189,9 @@ public class OfficeModuleTests {
         }, links.Select(l => l.NavigateUri));
     }
     [Fact]
-    public void SanitizerBlanksRelativeLinksWithoutConversionAndIsOffWithoutSchemes() {
+    public void SanitizerBlanksRelativeLinksWithoutConversionAndAllLinksWithoutSchemes() {
         Assert.Equal("about:blank", Sanitize(new RichEditHyperLinkSanitizer(BaseUri) { ConvertRelativeHyperLinksToAbsolute = false }, "x.html"));
-        Assert.Equal("javascript:alert(1)", Sanitize(new RichEditHyperLinkSanitizer(BaseUri) { AllowedHyperLinkSchemes = new HashSet<string>() }, "javascript:alert(1)"));
+        Assert.Equal("about:blank", Sanitize(new RichEditHyperLinkSanitizer(BaseUri) { AllowedHyperLinkSchemes = new HashSet<string>() }, "javascript:alert(1)"));
     }
     static readonly Uri BaseUri = new Uri("https://a.example/app/");
     static Hyperlink Link(SubDocument part, string uri) {

@@ -28,12 +28,7 @@ namespace DevExpress.ExpressApp.Office.Internal {
         }
 
         public void UpdateJavaScriptHyperLinks(IRichEditDocumentServer docServer) {
-            // An empty allowed set turns sanitizing off completely and leaves every link as it is,
-            // rather than blanking all of them.
-            if(AllowedHyperLinkSchemes.Count == 0) {
-                return;
-            }
-
+            // An empty allowed set allows no scheme, so every link is blanked.
             var document = docServer.Document;
             // The main body is handled first, then every kind of section header and footer,
             // because each of those is a separate sub-document with its own hyperlinks.

@@ -31,8 +31,8 @@ namespace DevExpress.ExpressApp.Office {
                     var tag = "DevExpress.Office";
                     string resourceItemPrefix = "OfficeStringId.";
                     var tags = new string[] { "Controls", tag };
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.Office.LocalizationRes", resourceItemPrefix, typeof(OfficeResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.Office.LocalizationRes", resourceItemPrefix, typeof(OfficeResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }

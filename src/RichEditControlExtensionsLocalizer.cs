@@ -38,8 +38,8 @@ namespace DevExpress.ExpressApp.Office {
                     var tags = new string[] { "Controls", tag };
                     // Only resource keys beginning with the prefix are exposed, compared without
                     // regard to case.
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraRichEdit.LocalizationRes", resourceItemPrefix, typeof(RichEditExtensionsResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraRichEdit.LocalizationRes", resourceItemPrefix, typeof(RichEditExtensionsResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }

@@ -32,8 +32,8 @@ namespace DevExpress.ExpressApp.Office {
                     string resourceItemPrefix = "XtraRichEditStringId.";
                     var tags = new string[] { "Controls", tag };
                     // Shares its resource file with the extensions localizer; the prefix tells their keys apart.
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraRichEdit.LocalizationRes", resourceItemPrefix, typeof(XtraRichEditResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraRichEdit.LocalizationRes", resourceItemPrefix, typeof(XtraRichEditResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }

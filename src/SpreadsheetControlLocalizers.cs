@@ -36,8 +36,8 @@ namespace DevExpress.ExpressApp.Office {
                     string resourceItemPrefix = "XtraSpreadsheetCellErrorNameStringId.";
                     var tags = new string[] { "Controls", tag };
                     // Keeps only keys that begin with the cell error name prefix, ignoring case.
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationCellErrorNamesRes", resourceItemPrefix, typeof(XtraSpreadsheetCellErrorNameResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationCellErrorNamesRes", resourceItemPrefix, typeof(XtraSpreadsheetCellErrorNameResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }
@@ -71,8 +71,8 @@ namespace DevExpress.ExpressApp.Office {
                     var tags = new string[] { "Controls", tag };
                     // The prefix filter keeps function-name keys separate from the other
                     // spreadsheet string tables.
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationFunctionNamesRes", resourceItemPrefix, typeof(XtraSpreadsheetFunctionNameResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationFunctionNamesRes", resourceItemPrefix, typeof(XtraSpreadsheetFunctionNameResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }
@@ -103,8 +103,8 @@ namespace DevExpress.ExpressApp.Office {
                     string resourceItemPrefix = "XtraSpreadsheetStringId.";
                     var tags = new string[] { "Controls", tag };
                     // Keys are matched by prefix without regard to case.
-                    Predicate<string> what = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
-                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationRes", resourceItemPrefix, typeof(XtraSpreadsheetResLocalizer).Assembly, what);
+                    Predicate<string> resourceItemFilter = (p => p.StartsWith(resourceItemPrefix, StringComparison.InvariantCultureIgnoreCase));
+                    xafResourceManagerParameters = new XafResourceManagerParameters(tags, "DevExpress.XtraSpreadsheet.LocalizationRes", resourceItemPrefix, typeof(XtraSpreadsheetResLocalizer).Assembly, resourceItemFilter);
                 }
                 return xafResourceManagerParameters;
             }

@@ -19,12 +19,12 @@ namespace DevExpress.ExpressApp.Localization {
         string ResourceName { get; }
         string ResourceItemPrefix { get; }
         Assembly Assembly { get; }
-        Predicate<string> What { get; }
+        Predicate<string> ResourceItemFilter { get; }
     }
     public interface IXafResourceManagerParametersProvider {
         IXafResourceManagerParameters XafResourceManagerParameters { get; }
     }
-    public record XafResourceManagerParameters(string[] Tags, string ResourceName, string ResourceItemPrefix, Assembly Assembly, Predicate<string> What) : IXafResourceManagerParameters;
+    public record XafResourceManagerParameters(string[] Tags, string ResourceName, string ResourceItemPrefix, Assembly Assembly, Predicate<string> ResourceItemFilter) : IXafResourceManagerParameters;
     // Serves a localizer's resource texts, overridden by the translated texts in its model group.
     public class ControlResourcesLocalizerLogic {
         readonly IXafResourceManagerParameters parameters;
@@ -39,7 +39,7 @@ namespace DevExpress.ExpressApp.Localization {
             if(applicationNode.Localization.TryGetValue(string.Join("/", parameters.Tags), out IDictionary<string, string> items)) {
                 foreach(KeyValuePair<string, string> item in items) {
                     string key = parameters.ResourceItemPrefix + item.Key;
-                    if(parameters.What(key)) {
+                    if(parameters.ResourceItemFilter(key)) {
                         translations[key] = item.Value;
                     }
                 }

@@ -1,5 +1,5 @@
 // Stand-in for the host's application model. The host generates model nodes from these interfaces;
-// here each node that a job needs is one plain record.
+// here each node that the module reads is one plain record.
 using System;
 using System.Collections.Generic;
 
